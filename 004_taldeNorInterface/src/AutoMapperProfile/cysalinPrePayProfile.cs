@@ -14,10 +14,10 @@ namespace taldeNor.Interface.AutoMapperProfile
         /// Both directions are registered because entities and DTOs convert either way; without
         /// one, that direction's mapping fails.
         /// </summary>
-        protected override void Configure()
+        public cysalinPrePayProfile()
         {
-            Mapper.CreateMap<cysalinPrePay, cysalinPrePayDTO>();
-            Mapper.CreateMap<cysalinPrePayDTO, cysalinPrePay>();
+            CreateMap<cysalinPrePay, cysalinPrePayDTO>();
+            CreateMap<cysalinPrePayDTO, cysalinPrePay>();
         }
     }
 }
