@@ -64,6 +64,31 @@ AND   cysalinPrePayYear =@cysalinPrePayYear";
         }
 
 
+        //取得該年度的下一個申請書編號
+        public int getSystemNo(int tmpDefault_Year, string tmpConnectionTxt)
+        {
+
+            // ISNULL turns the MAX of a year with no rows into 0, so its first application gets 1.
+            String theSQL =
+@"
+SELECT  ISNULL(MAX(cysalinApplyNo) , 0) + 1      as  cysalinApplyNo  FROM cysalinPrePay 
+WHERE cysalinYear =@cysalinYear";
+
+            SqlParameter[] pars = new SqlParameter[] {
+               new SqlParameter("@cysalinYear",tmpDefault_Year)
+                };
+
+            // Read through the connection text given, not the one DataBaseExt holds.
+            DataTable dt = DataBaseExt.SelectQueryData(theSQL, pars, tmpConnectionTxt);
+
+            if (dt.Rows.Count > 0)
+            {
+                return StrFun.atoi(dt.Rows[0][0].ToString());
+            }
+            return 0;
+        }
+
+
         //檢查是否有重複資料
         public bool ChekMaxPrePayNo
                         (int tmptsbYear
