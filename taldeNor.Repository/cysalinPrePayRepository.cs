@@ -4,7 +4,7 @@ namespace taldeNor.Repository
 
     using System;
     using Core.Repository;
-    using v3tsbPrePay = taldeNor.Domain.cysalinPrePay;
+    using taldeNor.Domain;
     using MyLibrary;
     using taldeNor.Interface.Repository;
 
@@ -14,7 +14,7 @@ namespace taldeNor.Repository
     /// <summary>
     /// TSB無預告訪視作業檔 TABLE 存取模組
     /// </summary>
-	public class cysalinPrePayRepository : GenericADORepository<v3tsbPrePay>, ItsbPrePayRepository, IDisposable
+	public class cysalinPrePayRepository : GenericADORepository<cysalinPrePay>, ItsbPrePayRepository, IDisposable
     {
         /// <summary>
         /// Both arguments go straight to the generic repository, which opens connections for the
