@@ -48,8 +48,6 @@ namespace taldeNor.Service
             // back the insert.
             using (TransactionScope lol_trans = new TransactionScope())
             {
-                Transaction lo_TransactioinInfo = Transaction.Current;
-
                 int ll_ExecuteInt = 0;
                 try
                 {
